@@ -126,13 +126,13 @@ namespace Bt878
         /// The driver reads the header first, so it must stay the first field. With a 24-byte
         /// header and three 4-byte ints the struct is 36 bytes.
         /// </summary>
-        KSPROPERTY Property;
+        public KSPROPERTY Property;
         /// <summary>
         /// This holds one of the BT848_CUSTPROP_DECODER_* values.
         /// </summary>
-        int dwOperation;		// Operation
-        int dwAddress;			// Slave Address
-        int dwValue;			// Decoder Value
+        public int dwOperation;		// Operation
+        public int dwAddress;			// Slave Address
+        public int dwValue;			// Decoder Value
     }
     #endregion
 }
