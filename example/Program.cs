@@ -38,8 +38,7 @@ namespace Bt878.Example
                 Marshal.Copy(p, bytes, 0, bytes.Length);
                 Console.WriteLine("request ({0} bytes): {1}", bytes.Length, BitConverter.ToString(bytes).Replace("-", " "));
 
-                // A get's answer comes back as bytes like these.
-                Marshal.Copy(bytes, 0, p, bytes.Length);
+                // A get's answer comes back as bytes like these: read them into a new struct.
                 var answer = Marshal.PtrToStructure<KSPROPERTY_CUSTOMBT848_DECODER_S>(p);
                 Console.WriteLine("operation {0}, address 0x{1:X2}, value 0x{2:X2}",
                     (BT848_CUSTPROP)answer.dwOperation, answer.dwAddress, answer.dwValue);
